@@ -1,0 +1,15 @@
+namespace TorvoDor.Models;
+
+/// <summary>
+/// Idle is 0 and thus the default value, and values follow declaration order, so reordering members
+/// changes their numbers.
+/// </summary>
+public enum InterviewStatus
+{
+    Idle,
+    WaitingForQuestions,
+    StartingAudio,
+    Streaming,
+    Paused,
+    Error
+}
