@@ -8,5 +8,13 @@ public enum AudioCaptureMode
 {
     Vad,
     Continuous,
-    RawStreaming
+    RawStreaming,
+    /// <summary>
+    /// The interview's mode: system audio runs through voice-activity detection.
+    /// </summary>
+    searchingForInterview = Vad,
+    /// <summary>
+    /// The overlay's system toggle: system audio goes out in chunks without speech start or stop.
+    /// </summary>
+    backgroundMonitoring = Continuous
 }

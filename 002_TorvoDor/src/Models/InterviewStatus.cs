@@ -7,9 +7,9 @@ namespace TorvoDor.Models;
 public enum InterviewStatus
 {
     Idle,
-    WaitingForQuestions,
-    StartingAudio,
-    Streaming,
+    Waiting,
+    Ready,
+    Listening,
     Paused,
     Error
 }
