@@ -98,7 +98,10 @@ public partial class App : Application
             baseUrl = "https://assistant-api.meldelix.example";
         }
 
-        var clerkConfig = ClerkConfig.Parse("pk_live_YOUR_CLERK_PUBLISHABLE_KEY");
+        // A clerk_frontend_api setting points sign-in at another frontend API, such as the stand-in.
+        var clerkConfig = Database.GetSetting("clerk_frontend_api") is { Length: > 0 } frontendApi
+            ? new ClerkConfig(new Uri(frontendApi))
+            : ClerkConfig.Parse("pk_live_YOUR_CLERK_PUBLISHABLE_KEY");
         var httpClient = ClerkClient.CreateHttpClient();
         var clerk = new ClerkClient(clerkConfig, httpClient, Credentials);
         Auth = new ClerkAuthService(clerk, Credentials);

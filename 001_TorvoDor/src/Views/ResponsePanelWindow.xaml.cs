@@ -57,27 +57,27 @@ public sealed partial class ResponsePanelWindow : Window
     /// </summary>
     public bool IsPanelVisible() => !_closed && AppWindow.IsVisible;
 
-    private InterviewQuestion? Current =>
+    private InterviewQuestion? ActiveQuestion =>
         InterviewVM.ActiveQuestionIndex < InterviewVM.Questions.Count ? InterviewVM.Questions[InterviewVM.ActiveQuestionIndex] : null;
-    private InterviewPlanTopic? CurrentPlanTopic =>
+    private InterviewPlanTopic? ActivePlanTopic =>
         InterviewVM.ActivePlanTopicIndex < InterviewVM.InterviewPlan.Count ? InterviewVM.InterviewPlan[InterviewVM.ActivePlanTopicIndex] : null;
     private bool IsUpdating => CompletionVM.IsLoading && CompletionVM.HasResponse;
 
     public Visibility ManualSendVisibility => Show(InterviewVM.ManualModeActive && InterviewVM.Status == InterviewStatus.Listening);
-    public string CurrentTopic => Current?.DisplayTopic ?? "";
-    public string CurrentQuestion => Current?.DisplayQuestion ?? "";
-    public string CurrentJustification => Current?.DisplayJustification ?? "";
+    public string CurrentTopic => ActiveQuestion?.DisplayTopic ?? "";
+    public string CurrentQuestion => ActiveQuestion?.DisplayQuestion ?? "";
+    public string CurrentJustification => ActiveQuestion?.DisplayJustification ?? "";
     public string QuestionCounter => $"{InterviewVM.ActiveQuestionIndex + 1} / {InterviewVM.Questions.Count}";
     public bool CanGoPrev => InterviewVM.ActiveQuestionIndex > 0;
     public bool CanGoNext => InterviewVM.ActiveQuestionIndex < InterviewVM.Questions.Count - 1;
-    public string CurrentPlanTopicName => CurrentPlanTopic?.Name ?? "";
+    public string CurrentPlanTopicName => ActivePlanTopic?.Name ?? "";
     public string PlanTopicCounter => $"{InterviewVM.ActivePlanTopicIndex + 1} / {InterviewVM.InterviewPlan.Count}";
     public bool CanGoPrevTopic => InterviewVM.ActivePlanTopicIndex > 0;
     public bool CanGoNextTopic => InterviewVM.ActivePlanTopicIndex < InterviewVM.InterviewPlan.Count - 1;
-    public Visibility HasQuestionsVisibility => Show(Current != null);
+    public Visibility HasQuestionsVisibility => Show(ActiveQuestion != null);
     public Visibility HasJustificationVisibility => Show(!string.IsNullOrEmpty(CurrentJustification));
-    public Visibility PlanHeaderVisibility => Show(CurrentPlanTopic != null);
-    public Visibility PlanQuestionsVisibility => Show(CurrentPlanTopic?.Questions.Count > 0);
+    public Visibility PlanHeaderVisibility => Show(ActivePlanTopic != null);
+    public Visibility PlanQuestionsVisibility => Show(ActivePlanTopic?.Questions.Count > 0);
     public Visibility PlanNavVisibility => Show(InterviewVM.InterviewPlan.Count > 1);
     public Visibility PlanCounterVisibility => Show(InterviewVM.InterviewPlan.Count > 1);
     public Visibility TranscriptPlaceholderVisibility =>
@@ -96,7 +96,7 @@ public sealed partial class ResponsePanelWindow : Window
     {
         if (_closed) return;
         Bindings.Update();
-        PlanQuestionsList.ItemsSource = CurrentPlanTopic?.Questions;
+        PlanQuestionsList.ItemsSource = ActivePlanTopic?.Questions;
     }
 
     /// <summary>

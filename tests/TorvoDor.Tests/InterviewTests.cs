@@ -1,0 +1,136 @@
+using TorvoDor.Models;
+using TorvoDor.Services;
+using TorvoDor.ViewModels;
+
+namespace TorvoDor.Tests;
+
+/// <summary>
+/// The interview job through InterviewViewModel with the program's real services, joined as
+/// App.OnLaunched joins them, against the backend stand-in. There are no audio devices here, so
+/// capture fails and the interview listens with AudioUnavailable set.
+/// </summary>
+public class InterviewTests(StubFixture stub) : IClassFixture<StubFixture>
+{
+    private sealed record Launched(WebSocketService Ws, InterviewViewModel Interview, DatabaseService Db);
+
+    private async Task<Launched> LaunchAsync(DatabaseService? db = null)
+    {
+        var auth = await stub.SignedInAuthAsync();
+        var api = new MeldelixAPIService(stub.Server.BaseUrl, auth);
+        var ws = new WebSocketService { ApiService = api, AuthService = auth, ReconnectDelaySeconds = 1 };
+        db ??= new DatabaseService(StubFixture.TempDbPath());
+        var completion = new CompletionViewModel(ws);
+        var interview = new InterviewViewModel(api, ws, new AudioCaptureService(), db);
+        ws.InterviewQuestions += raw => interview.HandleInterviewQuestions(raw);
+        ws.InterviewPlan += raw => interview.HandleInterviewPlan(raw);
+        interview.ChatSubmitHandler = async msg =>
+        {
+            try { await completion.SendMessageAsync(msg); }
+            catch (Exception ex) { interview.ReportError($"Failed to send: {ex.Message}"); }
+        };
+        return new Launched(ws, interview, db);
+    }
+
+    private static async Task Until(Func<bool> condition)
+    {
+        for (var waited = 0; !condition(); waited += 20)
+        {
+            Assert.True(waited < 10_000, "timed out");
+            await Task.Delay(20);
+        }
+    }
+
+    private int Sent(string command) => stub.Server.Backend.Commands.Count(c => c == command);
+
+    private async Task<Launched> ListeningAsync(string id)
+    {
+        var p = await LaunchAsync();
+        await p.Ws.ConnectAsync(stub.Server.BaseUrl);
+        await Until(() => p.Ws.IsSessionReady);
+        p.Interview.InterviewId = id;
+        p.Interview.StartInterviewWithId();
+        await Until(() => p.Interview.Status == InterviewStatus.Listening);
+        return p;
+    }
+
+    [Fact]
+    public async Task StartByIdWaitsForQuestionsThenListensAndNavigationTellsTheServer()
+    {
+        var p = await LaunchAsync();
+        await p.Ws.ConnectAsync(stub.Server.BaseUrl);
+        await Until(() => p.Ws.IsSessionReady);
+        var states = new List<InterviewStatus>();
+        p.Interview.PropertyChanged += (_, e) => { if (e.PropertyName == "Status") lock (states) states.Add(p.Interview.Status); };
+        var idsBefore = Sent("interview_id");
+
+        p.Interview.InterviewId = "int-101";
+        p.Interview.StartInterviewWithId();
+        Assert.Equal(InterviewStatus.Waiting, p.Interview.Status);
+        await Until(() => p.Interview.Status == InterviewStatus.Listening);
+
+        Assert.Equal([InterviewStatus.Waiting, InterviewStatus.Ready, InterviewStatus.Listening], states.Distinct());
+        Assert.Equal(3, p.Interview.Questions.Count);
+        Assert.Equal(3, p.Interview.InterviewPlan.Count);
+        Assert.Equal(idsBefore + 1, Sent("interview_id"));
+        Assert.True(p.Interview.AudioUnavailable);
+
+        var before = Sent("active_question");
+        for (var i = 0; i < 3; i++) p.Interview.NextQuestion();
+        p.Interview.PreviousQuestion();
+        await Until(() => Sent("active_question") == before + 3);
+        Assert.Equal(1, p.Interview.ActiveQuestionIndex);
+        p.Ws.Disconnect();
+    }
+
+    [Fact]
+    public async Task DeepLinkBeforeTheSessionIsReadyStartsOnceItIsFresh()
+    {
+        var p = await LaunchAsync();
+        p.Interview.HandleDeepLink("int-202");
+        Assert.Equal(InterviewStatus.Idle, p.Interview.Status);
+
+        await p.Ws.ConnectAsync(stub.Server.BaseUrl);
+        await Until(() => p.Interview.Status == InterviewStatus.Listening);
+        Assert.Equal("Communication", p.Interview.Questions[0].Topic);
+        p.Ws.Disconnect();
+    }
+
+    [Fact]
+    public async Task ManualModeIsSavedAndOnlyTheManualStopIsSent()
+    {
+        var p = await ListeningAsync("int-101");
+        p.Interview.ToggleFollowUps();
+        p.Interview.ManualMode = true;
+        Assert.True(p.Interview.ManualModeActive);
+        Assert.True(new InterviewViewModel(null!, p.Ws, new AudioCaptureService(), p.Db).ManualMode);
+
+        var stops = Sent("candidate_speech_stop");
+        p.Interview.SimulateVadStop(1);
+        await p.Interview.SendManualStop();
+        Assert.Equal((1, 1), (p.Interview.VadStopSuppressedCount, p.Interview.ManualStopSentCount));
+        await Until(() => Sent("candidate_speech_stop") == stops + 1);
+
+        p.Interview.ToggleEnglishAssessment();
+        await p.Interview.SendManualStop();
+        Assert.Equal(1, p.Interview.ManualStopSentCount);
+        p.Ws.Disconnect();
+    }
+
+    [Fact]
+    public async Task DroppedLinkPausesReconnectResumesAndEndAckResetsToIdle()
+    {
+        var p = await ListeningAsync("int-101");
+
+        await stub.Server.Backend.DropConnectionsAsync();
+        await Until(() => p.Interview.Status == InterviewStatus.Paused);
+        Assert.True(p.Interview.DisconnectedDuringInterview);
+        await Until(() => p.Interview.Status == InterviewStatus.Listening);
+        Assert.False(p.Interview.DisconnectedDuringInterview);
+
+        await p.Ws.SendCommandAsync("end_interview", null);
+        await Until(() => p.Interview.Status == InterviewStatus.Idle);
+        Assert.Empty(p.Interview.Questions);
+        Assert.Equal("", p.Interview.InterviewId);
+        p.Ws.Disconnect();
+    }
+}
