@@ -10,10 +10,10 @@ namespace TorvoDor.Stubs;
 /// Stand-in for the assistant backend's WebSocket at /ws, not the real backend. It takes a bearer
 /// token that the sign-in stand-in issued, speaks the program's commands ({"command", "payload"})
 /// and the server's messages ({"type", "data"}), keeps sessions (resumed with their interview id
-/// on reconnect), answers "start interview with id X" with that interview's questions and plan
-/// from interviews.json, streams other chat answers built from the message, acknowledges
-/// end_interview, and counts binary frames per flag byte. Tests read the counts and the commands
-/// received, and can drop every open connection.
+/// on reconnect, then asking for the active question), answers "start interview with id X" with
+/// that interview's questions and plan from interviews.json, streams other chat answers built from
+/// the message, acknowledges end_interview, and counts binary frames per flag byte. Tests read the
+/// counts and the commands received, and can drop every open connection.
 /// </summary>
 public sealed partial class BackendStub
 {
@@ -70,7 +70,11 @@ public sealed partial class BackendStub
         {
             var asked = ctx.Request.Query["session_id"].ToString();
             if (_sessions.TryGetValue(asked, out var session))
+            {
                 await SendAsync(ws, "session_resumed", new { session_id = asked, interview_id = session.InterviewId });
+                // A resumed interview may have moved on while the link was down.
+                if (session.InterviewId != null) await SendAsync(ws, "request_active_question", new { });
+            }
             else
             {
                 var id = $"ses_{Guid.NewGuid():N}";

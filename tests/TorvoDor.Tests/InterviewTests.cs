@@ -31,25 +31,16 @@ public class InterviewTests(StubFixture stub) : IClassFixture<StubFixture>
         return new Launched(ws, interview, db);
     }
 
-    private static async Task Until(Func<bool> condition)
-    {
-        for (var waited = 0; !condition(); waited += 20)
-        {
-            Assert.True(waited < 10_000, "timed out");
-            await Task.Delay(20);
-        }
-    }
-
     private int Sent(string command) => stub.Server.Backend.Commands.Count(c => c == command);
 
     private async Task<Launched> ListeningAsync(string id)
     {
         var p = await LaunchAsync();
         await p.Ws.ConnectAsync(stub.Server.BaseUrl);
-        await Until(() => p.Ws.IsSessionReady);
+        await StubFixture.Until(() => p.Ws.IsSessionReady);
         p.Interview.InterviewId = id;
         p.Interview.StartInterviewWithId();
-        await Until(() => p.Interview.Status == InterviewStatus.Listening);
+        await StubFixture.Until(() => p.Interview.Status == InterviewStatus.Listening);
         return p;
     }
 
@@ -58,7 +49,7 @@ public class InterviewTests(StubFixture stub) : IClassFixture<StubFixture>
     {
         var p = await LaunchAsync();
         await p.Ws.ConnectAsync(stub.Server.BaseUrl);
-        await Until(() => p.Ws.IsSessionReady);
+        await StubFixture.Until(() => p.Ws.IsSessionReady);
         var states = new List<InterviewStatus>();
         p.Interview.PropertyChanged += (_, e) => { if (e.PropertyName == "Status") lock (states) states.Add(p.Interview.Status); };
         var idsBefore = Sent("interview_id");
@@ -66,7 +57,7 @@ public class InterviewTests(StubFixture stub) : IClassFixture<StubFixture>
         p.Interview.InterviewId = "int-101";
         p.Interview.StartInterviewWithId();
         Assert.Equal(InterviewStatus.Waiting, p.Interview.Status);
-        await Until(() => p.Interview.Status == InterviewStatus.Listening);
+        await StubFixture.Until(() => p.Interview.Status == InterviewStatus.Listening);
 
         Assert.Equal([InterviewStatus.Waiting, InterviewStatus.Ready, InterviewStatus.Listening], states.Distinct());
         Assert.Equal(3, p.Interview.Questions.Count);
@@ -77,7 +68,7 @@ public class InterviewTests(StubFixture stub) : IClassFixture<StubFixture>
         var before = Sent("active_question");
         for (var i = 0; i < 3; i++) p.Interview.NextQuestion();
         p.Interview.PreviousQuestion();
-        await Until(() => Sent("active_question") == before + 3);
+        await StubFixture.Until(() => Sent("active_question") == before + 3);
         Assert.Equal(1, p.Interview.ActiveQuestionIndex);
         p.Ws.Disconnect();
     }
@@ -90,7 +81,7 @@ public class InterviewTests(StubFixture stub) : IClassFixture<StubFixture>
         Assert.Equal(InterviewStatus.Idle, p.Interview.Status);
 
         await p.Ws.ConnectAsync(stub.Server.BaseUrl);
-        await Until(() => p.Interview.Status == InterviewStatus.Listening);
+        await StubFixture.Until(() => p.Interview.Status == InterviewStatus.Listening);
         Assert.Equal("Communication", p.Interview.Questions[0].Topic);
         p.Ws.Disconnect();
     }
@@ -108,7 +99,7 @@ public class InterviewTests(StubFixture stub) : IClassFixture<StubFixture>
         p.Interview.SimulateVadStop(1);
         await p.Interview.SendManualStop();
         Assert.Equal((1, 1), (p.Interview.VadStopSuppressedCount, p.Interview.ManualStopSentCount));
-        await Until(() => Sent("candidate_speech_stop") == stops + 1);
+        await StubFixture.Until(() => Sent("candidate_speech_stop") == stops + 1);
 
         p.Interview.ToggleEnglishAssessment();
         await p.Interview.SendManualStop();
@@ -121,16 +112,43 @@ public class InterviewTests(StubFixture stub) : IClassFixture<StubFixture>
     {
         var p = await ListeningAsync("int-101");
 
+        var asked = Sent("active_question");
         await stub.Server.Backend.DropConnectionsAsync();
-        await Until(() => p.Interview.Status == InterviewStatus.Paused);
+        await StubFixture.Until(() => p.Interview.Status == InterviewStatus.Paused);
         Assert.True(p.Interview.DisconnectedDuringInterview);
-        await Until(() => p.Interview.Status == InterviewStatus.Listening);
+        await StubFixture.Until(() => p.Interview.Status == InterviewStatus.Listening);
         Assert.False(p.Interview.DisconnectedDuringInterview);
+        await StubFixture.Until(() => Sent("active_question") == asked + 1);
 
         await p.Ws.SendCommandAsync("end_interview", null);
-        await Until(() => p.Interview.Status == InterviewStatus.Idle);
+        await StubFixture.Until(() => p.Interview.Status == InterviewStatus.Idle);
         Assert.Empty(p.Interview.Questions);
         Assert.Equal("", p.Interview.InterviewId);
+        p.Ws.Disconnect();
+    }
+
+    [Fact]
+    public async Task StopDialogPausesResumesAndFinishes()
+    {
+        var p = await ListeningAsync("int-202");
+        p.Interview.RequestStop();
+        Assert.True(p.Interview.ShowStopDialog);
+        p.Interview.PauseInterview();
+        Assert.Equal(InterviewStatus.Paused, p.Interview.Status);
+        p.Interview.RequestStop();
+        Assert.False(p.Interview.ShowStopDialog);
+
+        p.Interview.ResumeInterview();
+        await StubFixture.Until(() => p.Interview.Status == InterviewStatus.Listening);
+
+        // StopInterview resets the panel through App's CompletionViewModel, which OnLaunched sets.
+        typeof(App).GetProperty(nameof(App.CompletionVM))!.SetValue(null, new CompletionViewModel(p.Ws));
+        App.PanelManuallyDismissed = true;
+        var ends = Sent("end_interview");
+        p.Interview.StopInterview();
+        Assert.Equal((InterviewStatus.Idle, ""), (p.Interview.Status, p.Interview.InterviewId));
+        Assert.False(App.PanelManuallyDismissed);
+        await StubFixture.Until(() => Sent("end_interview") == ends + 1);
         p.Ws.Disconnect();
     }
 }

@@ -15,15 +15,6 @@ public class SettingsAndControlsTests(StubFixture stub) : IClassFixture<StubFixt
         return new WebSocketService { ApiService = new MeldelixAPIService(stub.Server.BaseUrl, auth), AuthService = auth, ReconnectDelaySeconds = reconnectDelaySeconds };
     }
 
-    private static async Task Until(Func<bool> condition)
-    {
-        for (var waited = 0; !condition(); waited += 20)
-        {
-            Assert.True(waited < 10_000, "timed out");
-            await Task.Delay(20);
-        }
-    }
-
     [Fact]
     public async Task ReconnectFromTheAccountPageCutsTheBarsCountdownShort()
     {
@@ -31,14 +22,14 @@ public class SettingsAndControlsTests(StubFixture stub) : IClassFixture<StubFixt
         var settings = new SettingsViewModel(new DatabaseService(StubFixture.TempDbPath()), new MemoryCredentials(), ws);
         var overlay = new OverlayViewModel(ws, new AudioCaptureService());
         await ws.ConnectAsync(stub.Server.BaseUrl);
-        await Until(() => settings.IsConnected && overlay.IsConnected);
+        await StubFixture.Until(() => settings.IsConnected && overlay.IsConnected);
 
         await stub.Server.Backend.DropConnectionsAsync();
-        await Until(() => !settings.IsConnected && settings.IsReconnecting && overlay.IsReconnecting);
+        await StubFixture.Until(() => !settings.IsConnected && settings.IsReconnecting && overlay.IsReconnecting);
         Assert.InRange(overlay.ReconnectCountdown, 1, 60);
 
         await settings.ReconnectAsync();
-        await Until(() => settings.IsConnected && overlay.IsConnected && !overlay.IsReconnecting);
+        await StubFixture.Until(() => settings.IsConnected && overlay.IsConnected && !overlay.IsReconnecting);
         ws.Disconnect();
     }
 

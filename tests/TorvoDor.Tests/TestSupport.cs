@@ -41,5 +41,17 @@ public sealed class StubFixture : IAsyncLifetime
         return auth;
     }
 
+    /// <summary>
+    /// Waits until the condition holds, failing after 10 s.
+    /// </summary>
+    public static async Task Until(Func<bool> condition)
+    {
+        for (var waited = 0; !condition(); waited += 20)
+        {
+            Assert.True(waited < 10_000, "timed out");
+            await Task.Delay(20);
+        }
+    }
+
     public static string TempDbPath() => Path.Combine(Path.GetTempPath(), $"torvodor-test-{Guid.NewGuid():N}.db");
 }
