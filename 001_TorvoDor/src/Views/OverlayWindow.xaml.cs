@@ -82,8 +82,12 @@ public sealed partial class OverlayWindow : Window
 
     public Visibility ChevronVisibility =>
         InterviewVM.Status != InterviewStatus.Idle || CompletionVM.HasResponse || CompletionVM.IsLoading ? Visibility.Visible : Visibility.Collapsed;
-    public string ChevronGlyph => App.IsResponsePanelVisible() ? "\uE70E" : "\uE70D";
-    public string ChevronTooltip => App.IsResponsePanelVisible() ? "Hide responses" : "Show responses";
+    /// <summary>
+    /// While the bar shows, the panel shows exactly when it is not dismissed; reading the flag,
+    /// not the panel, keeps the chevron right when this refresh runs before the panel's own.
+    /// </summary>
+    public string ChevronGlyph => App.PanelManuallyDismissed ? "\uE70D" : "\uE70E";
+    public string ChevronTooltip => App.PanelManuallyDismissed ? "Show responses" : "Hide responses";
 
     /// <summary>
     /// Manual stop applies only in assessment mode (follow-ups on, English assessment off), so the
@@ -205,7 +209,7 @@ public sealed partial class OverlayWindow : Window
     /// </summary>
     private void TogglePanel()
     {
-        App.PanelManuallyDismissed = App.IsResponsePanelVisible();
+        App.PanelManuallyDismissed = !App.PanelManuallyDismissed;
         App.NotifyPanelVisibilityChanged();
     }
 
