@@ -43,6 +43,16 @@ public partial class App : Application
     public static ChatsViewModel ChatsVM { get; private set; } = null!;
     public static SignInViewModel SignInVM { get; private set; } = null!;
 
+    /// <summary>
+    /// The saved theme for a window's root element; "System" and any other value follow Windows.
+    /// </summary>
+    public static ElementTheme WindowTheme => SettingsVM.Theme switch
+    {
+        "Light" => ElementTheme.Light,
+        "Dark" => ElementTheme.Dark,
+        _ => ElementTheme.Default
+    };
+
     public static bool PanelManuallyDismissed { get; set; }
     public static event Action? PanelVisibilityChanged;
     public static void NotifyPanelVisibilityChanged() => PanelVisibilityChanged?.Invoke();
@@ -191,6 +201,14 @@ public partial class App : Application
             if (_overlayWindow == null || !_overlayWindow.IsVisible())
             {
                 _overlayWindow = new OverlayWindow();
+                // Closing the bar while signed in closes the app's windows; on sign-out App closes
+                // the bar itself and keeps the sign-in window.
+                _overlayWindow.Closed += (sender, _) =>
+                {
+                    if (!ReferenceEquals(sender, _overlayWindow) || !Auth.IsSignedIn) return;
+                    _overlayWindow = null;
+                    CloseAllWindows();
+                };
                 _overlayWindow.Activate();
             }
 
@@ -205,6 +223,10 @@ public partial class App : Application
             {
                 _responsePanelWindow = new ResponsePanelWindow();
                 _responsePanelWindow.Activate();
+                // The bar has already moved into place, so the new panel takes its bounds as a
+                // move would give them.
+                var bar = _overlayWindow.AppWindow;
+                NotifyOverlayBarMoved(bar.Position.X, bar.Position.Y, bar.Size.Width, bar.Size.Height);
             }
 
             // Only the exact string "true" counts as seen; a missing or other value shows the
@@ -242,6 +264,16 @@ public partial class App : Application
     {
         // Disconnect first so no live link keeps running while signed out.
         WebSocket.Disconnect();
+        SignInVM.ResetToEmail();
+        // The sign-in window opens before the others close: closing the last window quits the app.
+        if (_signInWindow == null)
+        {
+            _signInWindow = new SignInWindow(SignInVM);
+            // Clearing the field on close lets the next signed-out transition create a fresh
+            // window.
+            _signInWindow.Closed += (_, _) => _signInWindow = null;
+            _signInWindow.Activate();
+        }
         // Each close is wrapped on its own so one failing window does not stop the rest from
         // closing.
         try { _onboardingStripWindow?.Close(); } catch { }
@@ -252,15 +284,6 @@ public partial class App : Application
         _responsePanelWindow = null;
         _dashboardWindow = null;
         _overlayWindow = null;
-        SignInVM.ResetToEmail();
-        if (_signInWindow == null)
-        {
-            _signInWindow = new SignInWindow(SignInVM);
-            // Clearing the field on close lets the next signed-out transition create a fresh
-            // window.
-            _signInWindow.Closed += (_, _) => _signInWindow = null;
-            _signInWindow.Activate();
-        }
     }
 
     /// <summary>
@@ -303,6 +326,9 @@ public partial class App : Application
         // The dialog needs the panel's XamlRoot; with no panel it returns "cancel" without asking.
         var root = ((App)Current)._responsePanelWindow?.Content?.XamlRoot;
         if (root == null) return "cancel";
+        // A dismissed panel is shown first, so the dialog it hosts can be seen.
+        PanelManuallyDismissed = false;
+        NotifyPanelVisibilityChanged();
 
         var dialog = new ContentDialog
         {

@@ -1,4 +1,6 @@
 using System;
+using System.Threading;
+using Microsoft.UI.Dispatching;
 using Microsoft.UI.Xaml;
 using Velopack;
 using WinRT;
@@ -15,6 +17,12 @@ internal class Program
         VelopackApp.Build().Run();
         // COM wrappers are set up before WinUI starts so WinRT interop works.
         ComWrappersSupport.InitializeComWrappers();
-        Application.Start(_ => new App());
+        // The Main that the XAML compiler would write installs the UI thread's synchronization
+        // context, so code after an await in a handler resumes on the UI thread.
+        Application.Start(_ =>
+        {
+            SynchronizationContext.SetSynchronizationContext(new DispatcherQueueSynchronizationContext(DispatcherQueue.GetForCurrentThread()));
+            new App();
+        });
     }
 }

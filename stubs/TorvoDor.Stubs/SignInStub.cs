@@ -6,13 +6,15 @@ namespace TorvoDor.Stubs;
 /// <summary>
 /// Stand-in for the sign-in service's frontend API routes that ClerkClient calls: email sign-ins
 /// for the addresses it was started with, a random code "mailed" per sign-in (printed to the
-/// console and kept for tests), sessions, and their tokens.
+/// console and kept for tests), sessions, and their tokens. Each sign-in and session belongs to the
+/// client token (the Authorization header) that its sign-in was answered with; a call to it that
+/// comes without that token is refused as not found.
 /// </summary>
 public sealed class SignInStub
 {
     private readonly HashSet<string> _emails;
-    private readonly ConcurrentDictionary<string, (string Email, string? Code)> _signIns = new();
-    private readonly ConcurrentDictionary<string, string> _sessions = new();
+    private readonly ConcurrentDictionary<string, (string Email, string? Code, string Client)> _signIns = new();
+    private readonly ConcurrentDictionary<string, (string Email, string Client)> _sessions = new();
     private readonly ConcurrentDictionary<string, string> _tokens = new();
     private readonly ConcurrentDictionary<string, string> _lastCodes = new();
 
@@ -30,7 +32,7 @@ public sealed class SignInStub
     /// The email of the live session that the token was issued for, or null.
     /// </summary>
     public string? EmailForToken(string token) =>
-        _tokens.TryGetValue(token, out var sessionId) ? _sessions.GetValueOrDefault(sessionId) : null;
+        _tokens.TryGetValue(token, out var sessionId) && _sessions.TryGetValue(sessionId, out var session) ? session.Email : null;
 
     public void Map(WebApplication app)
     {
@@ -42,17 +44,18 @@ public sealed class SignInStub
             if (!_emails.Contains(email))
                 return Error("form_identifier_not_found", "Couldn't find your account.");
             var id = NewId("sia");
-            _signIns[id] = (email, null);
-            ctx.Response.Headers.Authorization = ctx.Request.Headers.Authorization.ToString() is { Length: > 0 } token ? token : NewId("client");
+            var client = ctx.Request.Headers.Authorization.ToString() is { Length: > 0 } token ? token : NewId("client");
+            _signIns[id] = (email, null, client);
+            ctx.Response.Headers.Authorization = client;
             return SignIn(id, "needs_first_factor", null);
         });
 
         app.MapPost("/v1/client/sign_ins/{id}/prepare_first_factor", (string id, HttpContext ctx) =>
         {
-            if (!_signIns.TryGetValue(id, out var signIn)) return Error("resource_not_found", "No such sign-in.", 404);
+            if (!_signIns.TryGetValue(id, out var signIn) || !From(ctx, signIn.Client)) return Error("resource_not_found", "No such sign-in.", 404);
             if (ctx.Request.Form["strategy"] != "email_code") return Error("strategy_for_user_invalid", "Only email_code is offered.");
             var code = RandomNumberGenerator.GetInt32(0, 1_000_000).ToString("D6");
-            _signIns[id] = (signIn.Email, code);
+            _signIns[id] = signIn with { Code = code };
             _lastCodes[signIn.Email.ToLowerInvariant()] = code;
             Console.WriteLine($"[sign-in stand-in] code for {signIn.Email}: {code}");
             return SignIn(id, "needs_first_factor", null);
@@ -60,26 +63,28 @@ public sealed class SignInStub
 
         app.MapPost("/v1/client/sign_ins/{id}/attempt_first_factor", (string id, HttpContext ctx) =>
         {
-            if (!_signIns.TryGetValue(id, out var signIn)) return Error("resource_not_found", "No such sign-in.", 404);
+            if (!_signIns.TryGetValue(id, out var signIn) || !From(ctx, signIn.Client)) return Error("resource_not_found", "No such sign-in.", 404);
             if (signIn.Code == null || ctx.Request.Form["code"] != signIn.Code)
                 return Error("form_code_incorrect", "Incorrect code.");
             _signIns.TryRemove(id, out _);
             var sessionId = NewId("sess");
-            _sessions[sessionId] = signIn.Email;
+            _sessions[sessionId] = (signIn.Email, signIn.Client);
             return SignIn(id, "complete", sessionId);
         });
 
-        app.MapPost("/v1/client/sessions/{id}/tokens", (string id) =>
+        app.MapPost("/v1/client/sessions/{id}/tokens", (string id, HttpContext ctx) =>
         {
-            if (!_sessions.ContainsKey(id)) return Error("session_not_found", "The session has ended.", 404);
+            if (!_sessions.TryGetValue(id, out var session) || !From(ctx, session.Client)) return Error("session_not_found", "The session has ended.", 404);
             var jwt = NewId("jwt");
             _tokens[jwt] = id;
             return Results.Json(new { jwt });
         });
 
-        app.MapPost("/v1/client/sessions/{id}/end", (string id) =>
-            _sessions.TryRemove(id, out _) ? Results.Json(new { response = new { id, status = "ended" } }) : Error("session_not_found", "No such session.", 404));
+        app.MapPost("/v1/client/sessions/{id}/end", (string id, HttpContext ctx) =>
+            _sessions.TryGetValue(id, out var session) && From(ctx, session.Client) && _sessions.TryRemove(id, out _) ? Results.Json(new { response = new { id, status = "ended" } }) : Error("session_not_found", "No such session.", 404));
     }
+
+    private static bool From(HttpContext ctx, string client) => ctx.Request.Headers.Authorization == client;
 
     private static IResult SignIn(string id, string status, string? sessionId) => Results.Json(new
     {

@@ -6,12 +6,12 @@ namespace TorvoDor.Tests;
 
 public class AudioCaptureTests
 {
-    private static readonly WaveFormat LoopbackFormat = WaveFormat.CreateIeeeFloatWaveFormat(48000, 2);
+    internal static readonly WaveFormat LoopbackFormat = WaveFormat.CreateIeeeFloatWaveFormat(48000, 2);
 
     /// <summary>
     /// Feeds a 440 Hz tone (amplitude 0 for silence) in 10 ms buffers, as a device delivers it.
     /// </summary>
-    private static void Feed(Action<byte[]> process, WaveFormat format, double seconds, double amplitude)
+    internal static void Feed(Action<byte[]> process, WaveFormat format, double seconds, double amplitude)
     {
         var frames = format.SampleRate / 100;
         for (var b = 0; b < seconds * 100; b++)

@@ -6,12 +6,12 @@ namespace TorvoDor.Tests;
 
 /// <summary>
 /// The interview job through InterviewViewModel with the program's real services, joined as
-/// App.OnLaunched joins them, against the backend stand-in. There are no audio devices here, so
-/// capture fails and the interview listens with AudioUnavailable set.
+/// App.OnLaunched joins them, against the backend stand-in. Whether capture starts depends on the
+/// machine's audio devices; the tests feed the interview's own capture service as its devices do.
 /// </summary>
 public class InterviewTests(StubFixture stub) : IClassFixture<StubFixture>
 {
-    private sealed record Launched(WebSocketService Ws, InterviewViewModel Interview, DatabaseService Db);
+    private sealed record Launched(WebSocketService Ws, InterviewViewModel Interview, DatabaseService Db, AudioCaptureService Audio, CompletionViewModel Completion);
 
     private async Task<Launched> LaunchAsync(DatabaseService? db = null)
     {
@@ -20,7 +20,8 @@ public class InterviewTests(StubFixture stub) : IClassFixture<StubFixture>
         var ws = new WebSocketService { ApiService = api, AuthService = auth, ReconnectDelaySeconds = 1 };
         db ??= new DatabaseService(StubFixture.TempDbPath());
         var completion = new CompletionViewModel(ws);
-        var interview = new InterviewViewModel(api, ws, new AudioCaptureService(), db);
+        var audio = new AudioCaptureService();
+        var interview = new InterviewViewModel(api, ws, audio, db);
         ws.InterviewQuestions += raw => interview.HandleInterviewQuestions(raw);
         ws.InterviewPlan += raw => interview.HandleInterviewPlan(raw);
         interview.ChatSubmitHandler = async msg =>
@@ -28,7 +29,7 @@ public class InterviewTests(StubFixture stub) : IClassFixture<StubFixture>
             try { await completion.SendMessageAsync(msg); }
             catch (Exception ex) { interview.ReportError($"Failed to send: {ex.Message}"); }
         };
-        return new Launched(ws, interview, db);
+        return new Launched(ws, interview, db, audio, completion);
     }
 
     private int Sent(string command) => stub.Server.Backend.Commands.Count(c => c == command);
@@ -63,7 +64,6 @@ public class InterviewTests(StubFixture stub) : IClassFixture<StubFixture>
         Assert.Equal(3, p.Interview.Questions.Count);
         Assert.Equal(3, p.Interview.InterviewPlan.Count);
         Assert.Equal(idsBefore + 1, Sent("interview_id"));
-        Assert.True(p.Interview.AudioUnavailable);
 
         var before = Sent("active_question");
         for (var i = 0; i < 3; i++) p.Interview.NextQuestion();
@@ -87,19 +87,29 @@ public class InterviewTests(StubFixture stub) : IClassFixture<StubFixture>
     }
 
     [Fact]
-    public async Task ManualModeIsSavedAndOnlyTheManualStopIsSent()
+    public async Task CapturedAudioGoesOutFlaggedAndManualModeHoldsTheSpeechStopUntilSent()
     {
         var p = await ListeningAsync("int-101");
+        var backend = stub.Server.Backend;
+        var (mic, system, starts, stops) = (backend.FrameCount(0x00), backend.FrameCount(0x01), Sent("candidate_speech_start"), Sent("candidate_speech_stop"));
+        var format = AudioCaptureTests.LoopbackFormat;
+        void Loopback(double seconds, double amplitude) => AudioCaptureTests.Feed(b => p.Audio.ProcessSystemBuffer(b, format), format, seconds, amplitude);
+        void Speak() { Loopback(0.5, 0); Loopback(1.5, 0.3); Loopback(1.0, 0); }
+
+        AudioCaptureTests.Feed(b => p.Audio.ProcessMicBuffer(b, format), format, 1.0, 0.3);
+        Speak();
+        await StubFixture.Until(() => backend.FrameCount(0x00) > mic && backend.FrameCount(0x01) > system
+            && Sent("candidate_speech_start") == starts + 1 && Sent("candidate_speech_stop") == stops + 1);
+
         p.Interview.ToggleFollowUps();
         p.Interview.ManualMode = true;
-        Assert.True(p.Interview.ManualModeActive);
         Assert.True(new InterviewViewModel(null!, p.Ws, new AudioCaptureService(), p.Db).ManualMode);
-
-        var stops = Sent("candidate_speech_stop");
-        p.Interview.SimulateVadStop(1);
+        Speak();
+        Assert.Equal(1, p.Interview.VadStopSuppressedCount);
+        await StubFixture.Until(() => Sent("candidate_speech_start") == starts + 2);
+        Assert.Equal(stops + 1, Sent("candidate_speech_stop"));
         await p.Interview.SendManualStop();
-        Assert.Equal((1, 1), (p.Interview.VadStopSuppressedCount, p.Interview.ManualStopSentCount));
-        await StubFixture.Until(() => Sent("candidate_speech_stop") == stops + 1);
+        await StubFixture.Until(() => Sent("candidate_speech_stop") == stops + 2);
 
         p.Interview.ToggleEnglishAssessment();
         await p.Interview.SendManualStop();
@@ -141,12 +151,14 @@ public class InterviewTests(StubFixture stub) : IClassFixture<StubFixture>
         p.Interview.ResumeInterview();
         await StubFixture.Until(() => p.Interview.Status == InterviewStatus.Listening);
 
-        // StopInterview resets the panel through App's CompletionViewModel, which OnLaunched sets.
-        typeof(App).GetProperty(nameof(App.CompletionVM))!.SetValue(null, new CompletionViewModel(p.Ws));
+        // StopInterview resets the panel through App's CompletionViewModel, which OnLaunched sets;
+        // the panel holds the start's answer.
+        typeof(App).GetProperty(nameof(App.CompletionVM))!.SetValue(null, p.Completion);
+        await StubFixture.Until(() => p.Completion is { HasResponse: true, IsLoading: false });
         App.PanelManuallyDismissed = true;
         var ends = Sent("end_interview");
         p.Interview.StopInterview();
-        Assert.Equal((InterviewStatus.Idle, ""), (p.Interview.Status, p.Interview.InterviewId));
+        Assert.Equal((InterviewStatus.Idle, "", ""), (p.Interview.Status, p.Interview.InterviewId, p.Completion.ResponseText));
         Assert.False(App.PanelManuallyDismissed);
         await StubFixture.Until(() => Sent("end_interview") == ends + 1);
         p.Ws.Disconnect();

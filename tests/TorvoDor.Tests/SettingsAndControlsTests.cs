@@ -28,8 +28,19 @@ public class SettingsAndControlsTests(StubFixture stub) : IClassFixture<StubFixt
         await StubFixture.Until(() => !settings.IsConnected && settings.IsReconnecting && overlay.IsReconnecting);
         Assert.InRange(overlay.ReconnectCountdown, 1, 60);
 
+        await Assert.ThrowsAsync<InvalidOperationException>(() => ws.SendBinaryAsync([1], 0x00));
+
+        var sessions = new List<string>();
+        ws.SessionResumed += (_, _) => sessions.Add("resumed");
+        ws.SessionFresh += () => sessions.Add("fresh");
         await settings.ReconnectAsync();
         await StubFixture.Until(() => settings.IsConnected && overlay.IsConnected && !overlay.IsReconnecting);
+
+        ws.Disconnect();
+        Assert.False(ws.IsConnected || ws.IsSessionReady || ws.IsReconnecting);
+        await settings.ReconnectAsync();
+        await StubFixture.Until(() => sessions.Count == 2);
+        Assert.Equal(["resumed", "fresh"], sessions);
         ws.Disconnect();
     }
 
@@ -45,15 +56,6 @@ public class SettingsAndControlsTests(StubFixture stub) : IClassFixture<StubFixt
         Assert.Equal(("Dark", 100), (next.Theme, next.BarTransparency));
         db.SetSetting("bar_transparency", "10");
         Assert.Equal(20, new SettingsViewModel(db, new MemoryCredentials(), ws).BarTransparency);
-    }
-
-    [Fact]
-    public async Task BarTogglesStayOffWhenCaptureCannotStart()
-    {
-        var overlay = new OverlayViewModel(await LinkAsync(1), new AudioCaptureService());
-        await Assert.ThrowsAnyAsync<Exception>(overlay.ToggleMicAsync);
-        await Assert.ThrowsAnyAsync<Exception>(overlay.ToggleSystemAudioAsync);
-        Assert.False(overlay.IsMicActive || overlay.IsSystemAudioActive);
     }
 
     [Fact]

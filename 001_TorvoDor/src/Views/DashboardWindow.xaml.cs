@@ -15,8 +15,21 @@ public sealed partial class DashboardWindow : Window
     {
         InitializeComponent();
         AppWindow.Resize(new Windows.Graphics.SizeInt32(900, 640));
-        Closed += (_, _) => _closed = true;
+        // The theme set on the App page applies here too, as it changes.
+        System.ComponentModel.PropertyChangedEventHandler theme = (_, _) => DispatcherQueue.TryEnqueue(ApplyTheme);
+        App.SettingsVM.PropertyChanged += theme;
+        Closed += (_, _) =>
+        {
+            _closed = true;
+            App.SettingsVM.PropertyChanged -= theme;
+        };
+        ApplyTheme();
         ContentFrame.Navigate(typeof(AccountPage));
+    }
+
+    private void ApplyTheme()
+    {
+        if (!_closed) Navigation.RequestedTheme = App.WindowTheme;
     }
 
     /// <summary>

@@ -25,6 +25,8 @@ public sealed partial class OverlayWindow : Window
     public OverlayWindow()
     {
         InitializeComponent();
+        // Acrylic behind the tint lets the transparency setting show the desktop through the bar.
+        SystemBackdrop = new DesktopAcrylicBackdrop();
         ExtendsContentIntoTitleBar = true;
         SetTitleBar(DragHandle);
         if (AppWindow.Presenter is OverlappedPresenter presenter)
@@ -141,12 +143,7 @@ public sealed partial class OverlayWindow : Window
         ResumeButton.Visibility = InterviewVM.Status == InterviewStatus.Paused ? Visibility.Visible : Visibility.Collapsed;
         UpdateButton.Visibility = App.UpdateReady ? Visibility.Visible : Visibility.Collapsed;
         if (Root.Background is SolidColorBrush tint) tint.Opacity = App.SettingsVM.BarTintOpacity;
-        Root.RequestedTheme = App.SettingsVM.Theme switch
-        {
-            "Light" => ElementTheme.Light,
-            "Dark" => ElementTheme.Dark,
-            _ => ElementTheme.Default
-        };
+        Root.RequestedTheme = App.WindowTheme;
     }
 
     private void AppWindow_Changed(AppWindow sender, AppWindowChangedEventArgs args)

@@ -31,6 +31,7 @@ public sealed partial class ResponsePanelWindow : Window
         PropertyChangedEventHandler refresh = (_, _) => DispatcherQueue.TryEnqueue(Refresh);
         InterviewVM.PropertyChanged += refresh;
         CompletionVM.PropertyChanged += refresh;
+        App.SettingsVM.PropertyChanged += refresh;
         System.Collections.Specialized.NotifyCollectionChangedEventHandler questionsChanged = (_, _) => DispatcherQueue.TryEnqueue(Refresh);
         InterviewVM.Questions.CollectionChanged += questionsChanged;
         Action<int, int, int, int> follow = (x, y, w, h) => DispatcherQueue.TryEnqueue(() => FollowBar(x, y, w, h));
@@ -44,6 +45,7 @@ public sealed partial class ResponsePanelWindow : Window
             _closed = true;
             InterviewVM.PropertyChanged -= refresh;
             CompletionVM.PropertyChanged -= refresh;
+            App.SettingsVM.PropertyChanged -= refresh;
             InterviewVM.Questions.CollectionChanged -= questionsChanged;
             App.OverlayBarPositionChanged -= follow;
             App.OverlayBarVisibilityChanged -= barVisibility;
@@ -97,6 +99,9 @@ public sealed partial class ResponsePanelWindow : Window
         if (_closed) return;
         Bindings.Update();
         PlanQuestionsList.ItemsSource = ActivePlanTopic?.Questions;
+        Root.RequestedTheme = App.WindowTheme;
+        // StopInterview clears the dismissed flag without raising PanelVisibilityChanged.
+        ApplyVisibility();
     }
 
     /// <summary>

@@ -4,8 +4,8 @@ using TorvoDor.ViewModels;
 namespace TorvoDor.Views;
 
 /// <summary>
-/// The email-code sign-in, one panel per phase. Its view model changes on the UI thread, as each
-/// step is awaited here.
+/// The email-code sign-in, one panel per phase. Each step is awaited here under the UI thread's
+/// synchronization context, which Program installs, so its view model changes on the UI thread.
 /// </summary>
 public sealed partial class SignInWindow : Window
 {
