@@ -47,7 +47,9 @@ public sealed partial class BackendStub
     /// </summary>
     public Task DropConnectionsAsync()
     {
-        foreach (var (ws, ctx) in _open) { ws.Abort(); ctx.Abort(); }
+        // A connection that is closing may have disposed its context already.
+        foreach (var (ws, ctx) in _open)
+            try { ws.Abort(); ctx.Abort(); } catch (ObjectDisposedException) { }
         return Task.CompletedTask;
     }
 

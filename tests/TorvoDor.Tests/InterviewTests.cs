@@ -39,9 +39,10 @@ public class InterviewTests(StubFixture stub) : IClassFixture<StubFixture>
         var p = await LaunchAsync();
         await p.Ws.ConnectAsync(stub.Server.BaseUrl);
         await StubFixture.Until(() => p.Ws.IsSessionReady);
+        var ids = Sent("interview_id");
         p.Interview.InterviewId = id;
         p.Interview.StartInterviewWithId();
-        await StubFixture.Until(() => p.Interview.Status == InterviewStatus.Listening);
+        await StubFixture.Until(() => p.Interview.Status == InterviewStatus.Listening && Sent("interview_id") > ids);
         return p;
     }
 
@@ -57,7 +58,6 @@ public class InterviewTests(StubFixture stub) : IClassFixture<StubFixture>
 
         p.Interview.InterviewId = "int-101";
         p.Interview.StartInterviewWithId();
-        Assert.Equal(InterviewStatus.Waiting, p.Interview.Status);
         await StubFixture.Until(() => p.Interview.Status == InterviewStatus.Listening);
 
         Assert.Equal([InterviewStatus.Waiting, InterviewStatus.Ready, InterviewStatus.Listening], states.Distinct());

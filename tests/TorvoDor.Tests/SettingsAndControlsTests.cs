@@ -22,7 +22,7 @@ public class SettingsAndControlsTests(StubFixture stub) : IClassFixture<StubFixt
         var settings = new SettingsViewModel(new DatabaseService(StubFixture.TempDbPath()), new MemoryCredentials(), ws);
         var overlay = new OverlayViewModel(ws, new AudioCaptureService());
         await ws.ConnectAsync(stub.Server.BaseUrl);
-        await StubFixture.Until(() => settings.IsConnected && overlay.IsConnected);
+        await StubFixture.Until(() => settings.IsConnected && overlay.IsConnected && ws.IsSessionReady);
 
         await stub.Server.Backend.DropConnectionsAsync();
         await StubFixture.Until(() => !settings.IsConnected && settings.IsReconnecting && overlay.IsReconnecting);
@@ -34,7 +34,7 @@ public class SettingsAndControlsTests(StubFixture stub) : IClassFixture<StubFixt
         ws.SessionResumed += (_, _) => sessions.Add("resumed");
         ws.SessionFresh += () => sessions.Add("fresh");
         await settings.ReconnectAsync();
-        await StubFixture.Until(() => settings.IsConnected && overlay.IsConnected && !overlay.IsReconnecting);
+        await StubFixture.Until(() => settings.IsConnected && overlay.IsConnected && !overlay.IsReconnecting && sessions.Count == 1);
 
         ws.Disconnect();
         Assert.False(ws.IsConnected || ws.IsSessionReady || ws.IsReconnecting);

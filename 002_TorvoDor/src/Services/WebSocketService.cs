@@ -111,7 +111,7 @@ public class WebSocketService
     public event Action? ActiveQuestionRequested;
 
     /// <summary>
-    /// Raised with the text after a chat_message went out.
+    /// Raised with the text as a chat_message goes out, before its answer can arrive.
     /// </summary>
     public event Action<string>? ChatMessageSent;
 
@@ -204,16 +204,15 @@ public class WebSocketService
         SendCommandAsync("candidate_speech_stop", new { epoch_ms = epochMs });
 
     /// <summary>
-    /// Sends a chat_message and, once it went out, raises ChatMessageSent; the answer streams
-    /// back as ChatChunk and ChatDone.
+    /// Sends a chat_message, raising ChatMessageSent once the link is known to be open and before
+    /// the message goes out, so the question is kept before its answer; the answer streams back as
+    /// ChatChunk and ChatDone.
     /// </summary>
-    public async Task SendChatMessageAsync(string text)
-    {
-        await SendCommandAsync("chat_message", new { text });
-        ChatMessageSent?.Invoke(text);
-    }
+    public Task SendChatMessageAsync(string text) =>
+        SendAsync(JsonSerializer.SerializeToUtf8Bytes(new CommandMessage("chat_message", new { text }), Json),
+            WebSocketMessageType.Text, () => ChatMessageSent?.Invoke(text));
 
-    private async Task SendAsync(byte[] bytes, WebSocketMessageType type)
+    private async Task SendAsync(byte[] bytes, WebSocketMessageType type, Action? sending = null)
     {
         await _sendLock.WaitAsync();
         try
@@ -221,6 +220,7 @@ public class WebSocketService
             var socket = _socket;
             if (socket is not { State: WebSocketState.Open })
                 throw new InvalidOperationException("The link to the backend is not connected.");
+            sending?.Invoke();
             await socket.SendAsync(bytes, type, true, CancellationToken.None);
         }
         finally { _sendLock.Release(); }
