@@ -177,8 +177,10 @@ public class WebSocketService
     /// Sends {"command": command, "payload": payload ?? {}}. Throws InvalidOperationException
     /// when not connected.
     /// </summary>
-    public Task SendCommandAsync(string command, object? payload) =>
-        SendAsync(JsonSerializer.SerializeToUtf8Bytes(new CommandMessage(command, payload ?? new { }), Json), WebSocketMessageType.Text);
+    public Task SendCommandAsync(string command, object? payload) => SendCommandAsync(command, payload, null);
+
+    private Task SendCommandAsync(string command, object? payload, Action? sending) =>
+        SendAsync(JsonSerializer.SerializeToUtf8Bytes(new CommandMessage(command, payload ?? new { }), Json), WebSocketMessageType.Text, sending);
 
     /// <summary>
     /// Sends one binary frame: the flag byte (0x00 interviewer mic, 0x01 candidate system audio),
@@ -209,8 +211,7 @@ public class WebSocketService
     /// ChatChunk and ChatDone.
     /// </summary>
     public Task SendChatMessageAsync(string text) =>
-        SendAsync(JsonSerializer.SerializeToUtf8Bytes(new CommandMessage("chat_message", new { text }), Json),
-            WebSocketMessageType.Text, () => ChatMessageSent?.Invoke(text));
+        SendCommandAsync("chat_message", new { text }, () => ChatMessageSent?.Invoke(text));
 
     private async Task SendAsync(byte[] bytes, WebSocketMessageType type, Action? sending = null)
     {
