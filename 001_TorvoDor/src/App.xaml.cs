@@ -196,10 +196,13 @@ public partial class App : Application
         try
         {
             DebugLog("ShowMainWindows: creating overlay...");
-            // A hidden overlay is replaced by a new one rather than re-shown; the old instance is
-            // not closed here.
+            // A hidden overlay is replaced by a new one rather than re-shown. The old instance is
+            // closed first, with the field cleared so its Closed handler keeps the other windows.
             if (_overlayWindow == null || !_overlayWindow.IsVisible())
             {
+                var hidden = _overlayWindow;
+                _overlayWindow = null;
+                try { hidden?.Close(); } catch { }
                 _overlayWindow = new OverlayWindow();
                 // Closing the bar while signed in closes the app's windows; on sign-out App closes
                 // the bar itself and keeps the sign-in window.
@@ -311,9 +314,8 @@ public partial class App : Application
         foreach (var arg in args)
         {
             if (!arg.StartsWith("meldelix://", StringComparison.OrdinalIgnoreCase)) continue;
-            // The Uri constructor throws on a malformed argument that still starts with the
-            // scheme, and nothing here catches it.
-            var uri = new Uri(arg);
+            // A malformed argument that still starts with the scheme is skipped.
+            if (!Uri.TryCreate(arg, UriKind.Absolute, out var uri)) continue;
             if (!uri.Host.Equals("interview", StringComparison.OrdinalIgnoreCase)) continue;
             var id = uri.AbsolutePath.Trim('/');
             if (!string.IsNullOrEmpty(id)) return id;

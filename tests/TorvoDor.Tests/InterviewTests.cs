@@ -157,10 +157,31 @@ public class InterviewTests(StubFixture stub) : IClassFixture<StubFixture>
         await StubFixture.Until(() => p.Completion is { HasResponse: true, IsLoading: false });
         App.PanelManuallyDismissed = true;
         var ends = Sent("end_interview");
+        // Finished while a resume is still starting capture: on the UI thread the capture start
+        // goes on after the finish and its ack, and then neither listens nor undoes the reset.
+        var (xunit, ui, acked) = (SynchronizationContext.Current, new HeldUiContext(), false);
+        p.Ws.EndInterviewAck += () => acked = true;
+        SynchronizationContext.SetSynchronizationContext(ui);
+        p.Interview.PauseInterview();
+        p.Interview.ResumeInterview();
         p.Interview.StopInterview();
+        SynchronizationContext.SetSynchronizationContext(xunit);
         Assert.Equal((InterviewStatus.Idle, "", ""), (p.Interview.Status, p.Interview.InterviewId, p.Completion.ResponseText));
         Assert.False(App.PanelManuallyDismissed);
-        await StubFixture.Until(() => Sent("end_interview") == ends + 1);
+        await StubFixture.Until(() => Sent("end_interview") == ends + 1 && acked);
+        ui.Released.SetResult();
+        await Task.Delay(500);
+        Assert.Equal((InterviewStatus.Idle, false), (p.Interview.Status, p.Interview.AudioUnavailable));
         p.Ws.Disconnect();
+    }
+
+    /// <summary>
+    /// The UI thread's context as Program installs it, busy until Released: what an await posts
+    /// back runs after the calls made meanwhile.
+    /// </summary>
+    private sealed class HeldUiContext : SynchronizationContext
+    {
+        public TaskCompletionSource Released { get; } = new();
+        public override void Post(SendOrPostCallback d, object? state) => Released.Task.ContinueWith(_ => d(state));
     }
 }

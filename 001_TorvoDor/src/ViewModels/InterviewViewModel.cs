@@ -256,6 +256,7 @@ public class InterviewViewModel : System.ComponentModel.INotifyPropertyChanged
             }
         }
         ActiveQuestionIndex = 0;
+        OnPropertyChanged(nameof(ActiveQuestionIndex));
 
         // A question or plan message starts capture only while Waiting. BeginAudioCapture moves to
         // Ready, so if both messages arrive, only the first starts capture.
@@ -310,7 +311,7 @@ public class InterviewViewModel : System.ComponentModel.INotifyPropertyChanged
     /// <summary>
     /// Ready is set synchronously, before the background task runs. Audio starts only after
     /// interview_id was sent without error. If that send fails, the state becomes Error and no
-    /// capture starts.
+    /// capture starts, unless a stop or pause has already moved it out of Ready.
     /// </summary>
     private void BeginAudioCapture()
     {
@@ -327,6 +328,7 @@ public class InterviewViewModel : System.ComponentModel.INotifyPropertyChanged
             catch (Exception ex)
             {
                 Console.WriteLine($"[Interview] Failed to send interview_id: {ex.Message}");
+                if (Status != InterviewStatus.Ready) return;
                 ErrorMessage = $"Could not start interview: {ex.Message}";
                 Status = InterviewStatus.Error;
                 return;
@@ -339,7 +341,8 @@ public class InterviewViewModel : System.ComponentModel.INotifyPropertyChanged
     /// <summary>
     /// Microphone and system audio are started independently, and one failing does not stop the
     /// other. If both fail, AudioUnavailable is set. If only the mic works,
-    /// MicrophoneFallbackActive is set. Listening is entered in every case, even with no audio.
+    /// MicrophoneFallbackActive is set. Listening is entered in every case, even with no audio,
+    /// unless a stop, pause or disconnect moved the state out of Ready while capture started.
     /// </summary>
     private async Task StartAudioPipelineAsync()
     {
@@ -365,6 +368,14 @@ public class InterviewViewModel : System.ComponentModel.INotifyPropertyChanged
         catch (Exception ex)
         {
             Console.WriteLine($"[Interview] System audio capture failed: {ex.Message} — mic-only mode");
+        }
+
+        // The stop or pause wins: the capture started meanwhile is stopped as it would have been,
+        // and nothing is forwarded.
+        if (Status != InterviewStatus.Ready)
+        {
+            _audio.StopCapture();
+            return;
         }
 
         AudioUnavailable = !micOk && !sckOk;
