@@ -1,39 +1,51 @@
 namespace TorvoDor.Models;
 
-public record Conversation(
-    string Id,
-    string Title,
-    long CreatedAt,
-    long UpdatedAt)
+public record ClerkError(
+    string Code,
+    string Message,
+    string LongMessage);
+
+public class ClerkApiException : Exception
+{
+    public List<ClerkError> Errors { get; }
+
+    public ClerkApiException(List<ClerkError> errors)
+        : base(errors.FirstOrDefault()?.Message ?? "Clerk API error")
+    {
+        Errors = errors;
+    }
+
+    /// <summary>
+    /// Codes match ignoring case; always false when Errors is empty.
+    /// </summary>
+    public bool HasErrorCode(string code) =>
+        Errors.Any(e => e.Code.Equals(code, StringComparison.OrdinalIgnoreCase));
+}
+
+public class ClerkSignIn
 {
     /// <summary>
-    /// IDs are a prefix plus 32 hex digits with no hyphens; the prefix keeps conversation and
-    /// message IDs apart.
+    /// Empty-string defaults keep these non-null when a field is absent.
     /// </summary>
-    public static string NewId() => $"conv_{Guid.NewGuid():N}";
+    public string Id { get; init; } = "";
+    public string Status { get; init; } = "";
+    public string? CreatedSessionId { get; init; }
+    public List<ClerkFirstFactor> SupportedFirstFactors { get; init; } = new();
 }
 
-public record ChatMessage(
-    string Id,
-    string ConversationId,
-    MessageRole Role,
-    string Content,
-    long Timestamp,
-    string? AttachedFiles = null)
+public class ClerkFirstFactor
 {
-    public static string NewId() => $"msg_{Guid.NewGuid():N}";
+    public string Strategy { get; init; } = "";
+    public string? EmailAddressId { get; init; }
 }
 
-public record SystemPrompt(
-    int Id,
-    string Name,
-    string Prompt,
-    string CreatedAt,
-    string UpdatedAt);
+public class ClerkSignInResult
+{
+    public ClerkSignIn SignIn { get; init; } = new();
+    public string? ClientToken { get; init; }
+}
 
-public record AttachedFile(
-    string Id,
-    string Name,
-    string Type,
-    string Base64,
-    int Size);
+public class ClerkSessionTokenResult
+{
+    public string Jwt { get; init; } = "";
+}
