@@ -85,7 +85,7 @@ public class AudioCaptureTests
         Assert.Equal(0, events);
         Assert.Empty(chunks);
 
-        audio.SystemMode = AudioCaptureMode.backgroundMonitoring;
+        audio.SystemMode = AudioCaptureMode.Continuous;
         Feed(Process, LoopbackFormat, 1.0, 0);
         Feed(Process, LoopbackFormat, 1.5, 0.3);
         Assert.Equal(0, events);

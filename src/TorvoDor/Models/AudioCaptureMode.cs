@@ -6,15 +6,13 @@ namespace TorvoDor.Models;
 /// </summary>
 public enum AudioCaptureMode
 {
-    Vad,
-    Continuous,
-    RawStreaming,
     /// <summary>
     /// The interview's mode: system audio runs through voice-activity detection.
     /// </summary>
-    searchingForInterview = Vad,
+    Vad,
     /// <summary>
     /// The overlay's system toggle: system audio goes out in chunks without speech start or stop.
     /// </summary>
-    backgroundMonitoring = Continuous
+    Continuous,
+    RawStreaming
 }

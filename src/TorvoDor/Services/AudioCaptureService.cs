@@ -11,7 +11,7 @@ namespace TorvoDor.Services;
 /// <summary>
 /// Captures the interviewer's microphone and the candidate's side (WASAPI loopback of the output
 /// device) and hands both out as WAV chunks of about 1 s, 16 kHz mono 16-bit PCM. In
-/// searchingForInterview the system audio also runs through an energy voice-activity detector.
+/// Vad mode the system audio also runs through an energy voice-activity detector.
 /// Events fire on the capture threads.
 /// </summary>
 public class AudioCaptureService
@@ -39,9 +39,9 @@ public class AudioCaptureService
 
     /// <summary>
     /// The mode ProcessSystemBuffer applies, set by StartCaptureAsync. Any mode but
-    /// searchingForInterview sends plain chunks.
+    /// Vad sends plain chunks.
     /// </summary>
-    internal AudioCaptureMode SystemMode { get; set; } = AudioCaptureMode.searchingForInterview;
+    internal AudioCaptureMode SystemMode { get; set; } = AudioCaptureMode.Vad;
 
     /// <summary>
     /// Starts the microphone saved as mic_device_id (else the default), replacing a running
@@ -84,14 +84,14 @@ public class AudioCaptureService
     }
 
     /// <summary>
-    /// Takes one system-audio buffer as delivered: in searchingForInterview through the detector,
+    /// Takes one system-audio buffer as delivered: in Vad mode through the detector,
     /// otherwise straight into SpeechDetected chunks.
     /// </summary>
     internal void ProcessSystemBuffer(ReadOnlySpan<byte> data, WaveFormat format)
     {
         _lastSystemBufferMs = Environment.TickCount64;
         var samples = _system.Convert(data, format);
-        if (SystemMode != AudioCaptureMode.searchingForInterview) SendSpeech(samples);
+        if (SystemMode != AudioCaptureMode.Vad) SendSpeech(samples);
         else foreach (var sample in samples) Detect(sample);
     }
 

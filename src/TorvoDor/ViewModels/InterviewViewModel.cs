@@ -361,7 +361,7 @@ public class InterviewViewModel : System.ComponentModel.INotifyPropertyChanged
         var sckOk = false;
         try
         {
-            await _audio.StartCaptureAsync(AudioCaptureMode.searchingForInterview);
+            await _audio.StartCaptureAsync(AudioCaptureMode.Vad);
             Console.WriteLine("[Interview] System audio capture started (candidate stream 0x01)");
             sckOk = true;
         }

@@ -88,9 +88,9 @@ public class OverlayViewModel : System.ComponentModel.INotifyPropertyChanged
         }
         else
         {
-            // Uses backgroundMonitoring, not the interview's searchingForInterview mode.
+            // Uses Continuous, not the interview's Vad mode.
             // StopCapture is the same call the interview makes.
-            await _audio.StartCaptureAsync(AudioCaptureMode.backgroundMonitoring);
+            await _audio.StartCaptureAsync(AudioCaptureMode.Continuous);
             IsSystemAudioActive = true;
         }
     }
