@@ -316,7 +316,7 @@ public class InterviewViewModel : System.ComponentModel.INotifyPropertyChanged
     private void BeginAudioCapture()
     {
         Status = InterviewStatus.Ready;
-        Console.WriteLine($"[Interview] beginAudioCapture for interview {InterviewId}");
+        Console.WriteLine($"[Interview] BeginAudioCapture for interview {InterviewId}");
 
         _ = Task.Run(async () =>
         {
@@ -358,12 +358,12 @@ public class InterviewViewModel : System.ComponentModel.INotifyPropertyChanged
             Console.WriteLine($"[Interview] Microphone capture failed: {ex.Message}");
         }
 
-        var sckOk = false;
+        var systemOk = false;
         try
         {
             await _audio.StartCaptureAsync(AudioCaptureMode.Vad);
             Console.WriteLine("[Interview] System audio capture started (candidate stream 0x01)");
-            sckOk = true;
+            systemOk = true;
         }
         catch (Exception ex)
         {
@@ -378,8 +378,8 @@ public class InterviewViewModel : System.ComponentModel.INotifyPropertyChanged
             return;
         }
 
-        AudioUnavailable = !micOk && !sckOk;
-        MicrophoneFallbackActive = micOk && !sckOk;
+        AudioUnavailable = !micOk && !systemOk;
+        MicrophoneFallbackActive = micOk && !systemOk;
         ErrorMessage = AudioUnavailable ? "Could not capture audio. Check sound settings." : null;
         Status = InterviewStatus.Listening;
         StartForwardingAudioToWebSocket();
@@ -406,7 +406,7 @@ public class InterviewViewModel : System.ComponentModel.INotifyPropertyChanged
             _ = Task.Run(async () =>
             {
                 try { await _ws.SendBinaryAsync(wavData, 0x00); }
-                catch (Exception ex) { if (_micSendCount % 100 == 1) Console.WriteLine($"[Interview] mic sendBinary failed: {ex.Message}"); }
+                catch (Exception ex) { if (_micSendCount % 100 == 1) Console.WriteLine($"[Interview] mic SendBinaryAsync failed: {ex.Message}"); }
             });
         }
 
@@ -419,7 +419,7 @@ public class InterviewViewModel : System.ComponentModel.INotifyPropertyChanged
             _ = Task.Run(async () =>
             {
                 try { await _ws.SendBinaryAsync(wavData, 0x01); }
-                catch (Exception ex) { if (_systemSendCount % 100 == 1) Console.WriteLine($"[Interview] system sendBinary failed: {ex.Message}"); }
+                catch (Exception ex) { if (_systemSendCount % 100 == 1) Console.WriteLine($"[Interview] system SendBinaryAsync failed: {ex.Message}"); }
             });
         }
 
@@ -618,12 +618,12 @@ public class InterviewViewModel : System.ComponentModel.INotifyPropertyChanged
     {
         if (!ManualModeActive)
         {
-            Console.WriteLine("[Interview] manual: sendManualStop ignored (manual mode inactive — toggle off or not in Assessment mode)");
+            Console.WriteLine("[Interview] manual: SendManualStop ignored (manual mode inactive — toggle off or not in Assessment mode)");
             return;
         }
         if (!_ws.IsConnected)
         {
-            Console.WriteLine("[Interview] manual: sendManualStop ignored (ws disconnected)");
+            Console.WriteLine("[Interview] manual: SendManualStop ignored (ws disconnected)");
             return;
         }
         var epochMs = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
@@ -635,7 +635,7 @@ public class InterviewViewModel : System.ComponentModel.INotifyPropertyChanged
         }
         catch (Exception ex)
         {
-            Console.WriteLine($"[Interview] manual: sendCandidateSpeechStop failed: {ex.Message}");
+            Console.WriteLine($"[Interview] manual: SendCandidateSpeechStopAsync failed: {ex.Message}");
         }
     }
 
