@@ -310,8 +310,7 @@ public partial class App : Application
 
     private static string? ParseDeepLinkFromArgs()
     {
-        var args = Environment.GetCommandLineArgs();
-        foreach (var arg in args)
+        foreach (var arg in Environment.GetCommandLineArgs())
         {
             if (!arg.StartsWith("meldelix://", StringComparison.OrdinalIgnoreCase)) continue;
             // A malformed argument that still starts with the scheme is skipped.
